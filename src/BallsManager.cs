@@ -37,6 +37,7 @@ public class BallsManager : MonoBehaviour
         {
             balls[i].GetComponent<SpriteRenderer>().material.color = c;
         }
+        ballMainObject.GetComponent<SpriteRenderer>().material.color = c;
         ballCountObject.GetComponent<BallsCountScript>().PrepareColor(c);
     }
 

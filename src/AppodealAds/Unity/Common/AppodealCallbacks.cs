@@ -13,6 +13,14 @@ namespace AppodealAds.Unity.Common {
 	}
 
 	/// <summary>
+	/// Callback for rewarded video events, called by the ad plugin.
+	/// </summary>
+	public interface IRewardedVideoAdListener
+	{
+		void onRewardedVideoFinished();
+	}
+
+	/// <summary>
 	/// Callbacks carrying the result of runtime permission requests.
 	/// </summary>
 	public interface IPermissionGrantedListener

@@ -28,7 +28,7 @@ namespace Example
                 Engine.Flush();
                 return said ?? Status();
             }
-            catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException)
+            catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is OverflowException)
             {
                 return "can't read '" + line + "'; " + Help;
             }

@@ -36,7 +36,7 @@ namespace UnityEngine
             Scene = -1;
             Time.timeScale = 1;
             Physics2D.ignored.Clear();
-            Input.Touch(Input.mousePosition, false);
+            Input.held = Input.down = Input.up = false;
         }
 
         public static void Frames(int count)
@@ -113,7 +113,7 @@ namespace UnityEngine
             if (pendingScene is int index)
             {
                 pendingScene = null;
-                foreach (var o in objects.Where(o => o.transform.parent == null && !o.transform.Root.gameObject.kept).ToList())
+                foreach (var o in objects.Where(o => o.transform.parent == null && !o.kept).ToList())
                 {
                     Kill(o);
                 }

@@ -51,7 +51,7 @@ namespace Example
                     Engine.Frames((int)Math.Round(Number(w[1]) / Engine.FrameSeconds));
                     return null;
                 case "hit":
-                    return Contact(ball, "no ball in flight", Pick(Boxes(), w[1]), "no such box", box =>
+                    return Contact(ball, "no ball in flight", Pick(Boxes(), w[1]), "no such box", (ball, box) =>
                     {
                         if (box.GetComponent<BoxCollider2D>().isTrigger)
                         {
@@ -62,18 +62,18 @@ namespace Example
                         ball.SendMessage("OnCollisionEnter2D", new Collision2D(box));
                     });
                 case "catch":
-                    return Contact(ball, "no ball in flight", Pick(Bonuses(), w[1]), "no such bonus", bonus => bonus.SendMessage("OnTriggerEnter2D", ball.GetComponent<Collider2D>()));
+                    return Contact(ball, "no ball in flight", Pick(Bonuses(), w[1]), "no such bonus", (ball, bonus) => bonus.SendMessage("OnTriggerEnter2D", ball.GetComponent<Collider2D>()));
                 case "land":
                     float x = Number(w[1]);
-                    return Contact(ball, "no ball in flight", Bottom(), "no bottom bar here", bottom => Flying().ForEach(b =>
+                    return Contact(ball, "no ball in flight", Bottom(), "no bottom bar here", (_, bottom) => Flying().ForEach(b =>
                     {
                         b.transform.position = new Vector3(x, BottomBoundScript.topY, 0);
                         b.SendMessage("OnCollisionEnter2D", new Collision2D(bottom));
                     }));
                 case "cross":
-                    return Contact(GameObject.Find("DeadLine"), "no dead line here", Pick(Boxes(), w[1]), "no such box", box => GameObject.Find("DeadLine").SendMessage("OnTriggerEnter2D", box.GetComponent<Collider2D>()));
+                    return Contact(GameObject.Find("DeadLine"), "no dead line here", Pick(Boxes(), w[1]), "no such box", (deadLine, box) => deadLine.SendMessage("OnTriggerEnter2D", box.GetComponent<Collider2D>()));
                 case "drop":
-                    return Contact(Bottom(), "no bottom bar here", Pick(Bonuses(), w[1]), "no such bonus", bonus => bonus.SendMessage("OnTriggerEnter2D", Bottom().GetComponent<Collider2D>()));
+                    return Contact(Bottom(), "no bottom bar here", Pick(Bonuses(), w[1]), "no such bonus", (bottom, bonus) => bonus.SendMessage("OnTriggerEnter2D", bottom.GetComponent<Collider2D>()));
                 case "tap":
                     GameObject button = Engine.Objects.FirstOrDefault(o => o.name == w[1] && o.activeInHierarchy && o.GetComponent<Button>() != null);
                     if (button == null)
@@ -106,13 +106,13 @@ namespace Example
             return couldStart && !Ballz.instance.canStart ? "launched; " + Status() : "nothing launched; " + Status();
         }
 
-        static string Contact(GameObject from, string noFrom, GameObject to, string noTo, Action<GameObject> send)
+        static string Contact(GameObject from, string noFrom, GameObject to, string noTo, Action<GameObject, GameObject> send)
         {
             if (from == null || to == null)
             {
                 return from == null ? noFrom : noTo;
             }
-            send(to);
+            send(from, to);
             return null;
         }
 

@@ -104,7 +104,7 @@ public class BonusManager : MonoBehaviour
     /// </summary>
     public void ReleaseReward()
     {
-        for (int i = 0; i < bonuses.Count - lastRoundCnt; i++)
+        for (int i = 0; i < bonuses.Count - tmp.Count; i++)
         {
             Destroy(bonuses[i]);
             bonusCount--;
@@ -145,6 +145,7 @@ public class BonusManager : MonoBehaviour
         {
             waitBonusCount++;
             bonuses.Remove(bonus);
+            tmp.Remove(bonus);
             catched.Add(bonus);
             Debug.Log("bonuses = " + bonuses.Count);
         }
@@ -155,6 +156,7 @@ public class BonusManager : MonoBehaviour
         if (bonuses.Contains(bonus))
         {
             bonuses.Remove(bonus);
+            tmp.Remove(bonus);
             Destroy(bonus);
         }
     }

@@ -52,7 +52,7 @@ public class BoxScript : MonoBehaviour
             // removes the box.
             health--;
             healthText.text = health.ToString();
-            if (health <= 0)
+            if (health == 0)
             {
                 GetComponent<SpriteRenderer>().enabled = false;
                 BoxesManager.instance.BoxDie(gameObject, startHealth);

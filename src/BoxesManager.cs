@@ -109,6 +109,7 @@ public class BoxesManager : MonoBehaviour
     {
         totalHealth += health;
         boxes.Remove(box);
+        tmp.Remove(box);
         Destroy(box);
         boxesCount--;
         BoxGroupScript.instance.Particles(box);
@@ -116,7 +117,7 @@ public class BoxesManager : MonoBehaviour
 
     public void ReleaseReward()
     {
-        for (int i = 0; i < boxes.Count - lastRoundCnt; i++)
+        for (int i = 0; i < boxes.Count - tmp.Count; i++)
         {
             Destroy(boxes[i]);
             boxesCount--;

@@ -40,6 +40,20 @@ public class ContinueAndAdsTests : SceneTest
     }
 
     [Fact]
+    public void ABoxOrRingOfTheNewestRowGoneBeforeTheVideoLeavesNoOlderOneBehind()
+    {
+        PlayRound();
+        Run("swipe 240 700");
+        int newestRow = Commands.Boxes().Count(b => b.transform.position.y == 242.5f);
+        Commands.Boxes().Last().GetComponent<BoxScript>().Health = 1;
+        Run("hit " + Commands.Boxes().Count);
+        Run("catch " + Commands.Bonuses().Count);
+        CrossAndWatch();
+        Assert.Equal(newestRow - 1, Commands.Boxes().Count);
+        Assert.All(Commands.Bonuses(), b => Assert.Equal(242.5f, b.transform.position.y));
+    }
+
+    [Fact]
     public void WhenTheTimerRunsOutOrTheContinuesAreUsedTheBestScoreIsSavedAndScene2Loads()
     {
         PlayRound();

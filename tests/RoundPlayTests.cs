@@ -64,9 +64,13 @@ public class RoundPlayTests : SceneTest
         }
         Assert.Equal(boxes - 1, Commands.Boxes().Count);
         Assert.Contains("particles play", log.ToString());
+        GameObject last = Commands.Boxes()[0];
+        last.GetComponent<BoxScript>().Health = 1;
+        last.SendMessage("OnCollisionEnter2D", new Collision2D(Commands.Flying()[0]));
+        last.SendMessage("OnCollisionEnter2D", new Collision2D(Commands.Flying()[0]));
         Run("wait 1");
         Run("land 0");
-        Assert.Equal(5, GameController.control.gi.totalScore);
+        Assert.Equal(6, GameController.control.gi.totalScore);
     }
 
     [Fact]

@@ -13,7 +13,6 @@ public class BonusManager : MonoBehaviour
     List<GameObject> catched;
     public static BonusManager instance;
     public int waitBonusCount;
-    int lastRoundCnt;
 
 
     private void Awake()
@@ -52,7 +51,6 @@ public class BonusManager : MonoBehaviour
         // The slide moves every bonus still on the board, including caught ones still falling.
         StartCoroutine(SlideAll(BoxGroupScript.instance.realWidth + BoxGroupScript.instance.realPadding));
         bonusCount += r.bonus;
-        lastRoundCnt = r.bonus;
     }
 
     /// <summary>

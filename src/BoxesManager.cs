@@ -11,7 +11,6 @@ public class BoxesManager : MonoBehaviour
     int boxesCount;
     List<GameObject> boxes;
     List<GameObject> tmp;
-    private int lastRoundCnt;
     int totalHealth;
 
     void Awake()
@@ -48,7 +47,6 @@ public class BoxesManager : MonoBehaviour
         }
         StartCoroutine(SlideAll(BoxGroupScript.instance.realWidth + BoxGroupScript.instance.realPadding));
         boxesCount += r.count;
-        lastRoundCnt = r.count;
         return p.excludes;
     }
 

@@ -58,19 +58,18 @@ public class RoundPlayTests : SceneTest
         Run("hit 1");
         Assert.Equal("4", Box(1).transform.GetChild(0).GetChild(0).GetComponent<Text>().text);
         Assert.Equal("#00B4CF", Hex(Box(1).GetComponent<SpriteRenderer>().material.color));
-        for (int i = 0; i < 4; i++)
+        for (int i = 0; i < 3; i++)
         {
             Run("hit 1");
         }
+        // The last point is taken by two balls in one frame.
+        Box(1).gameObject.SendMessage("OnCollisionEnter2D", new Collision2D(Commands.Flying()[0]));
+        Box(1).gameObject.SendMessage("OnCollisionEnter2D", new Collision2D(Commands.Flying()[0]));
+        Run("wait 1");
         Assert.Equal(boxes - 1, Commands.Boxes().Count);
         Assert.Contains("particles play", log.ToString());
-        GameObject last = Commands.Boxes()[0];
-        last.GetComponent<BoxScript>().Health = 1;
-        last.SendMessage("OnCollisionEnter2D", new Collision2D(Commands.Flying()[0]));
-        last.SendMessage("OnCollisionEnter2D", new Collision2D(Commands.Flying()[0]));
-        Run("wait 1");
         Run("land 0");
-        Assert.Equal(6, GameController.control.gi.totalScore);
+        Assert.Equal(5, GameController.control.gi.totalScore);
     }
 
     [Fact]

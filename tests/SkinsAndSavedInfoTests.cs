@@ -81,6 +81,7 @@ public class SkinsAndSavedInfoTests : SceneTest
         Run("game");
         Run("tap sound");
         Run("swipe 240 700");
+        Commands.Boxes()[0].GetComponent<BoxScript>().Health = 2;
         Run("hit 1");
         Assert.DoesNotContain("plays clip", log.ToString());
         Assert.Contains("\"soundOn\":false", File.ReadAllText(data + "/gameInfo.dat"));

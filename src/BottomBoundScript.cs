@@ -34,7 +34,7 @@ public class BottomBoundScript : MonoBehaviour
     {
         float lineY = -BoxGroupScript.WORLD_HEIGHT + height / 2;
         topY = -BoxGroupScript.WORLD_HEIGHT + height;
-        Vector3[] points = new Vector3[2] { new Vector3(-240, lineY, 1), new Vector3(240, lineY, 1) };
+        Vector3[] points = new Vector3[2] { new Vector3(-BoxGroupScript.WORLD_WIDTH, lineY, 1), new Vector3(BoxGroupScript.WORLD_WIDTH, lineY, 1) };
         lr.SetPositions(points);
         lr.widthMultiplier = height;
         // Uses the collider's old height, so the offset assumes the bar is set up only once.

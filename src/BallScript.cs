@@ -20,11 +20,9 @@ public class BallScript : MonoBehaviour {
 
     void Start () {
         System.Random r = new System.Random();
-        float y = 0;
-        float x = 0;
         // A per-ball offset, with each axis in [-160, 159].
-        y = r.Next(-160, 160);
-        x = r.Next(-160, 160);
+        float y = r.Next(-160, 160);
+        float x = r.Next(-160, 160);
         shake = new Vector2(x, y);
     }
 

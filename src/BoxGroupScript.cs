@@ -80,11 +80,9 @@ public class BoxGroupScript : MonoBehaviour
     /// </summary>
     void SetDeadLine()
     {
-        float realCellWidth = realWidth;
-        float realCellPadding = realPadding;
         float workwidth = WORLD_HEIGHT*2 - (TOP_BAR_HEIGHT + BOTTOM_BAR_HEIGHT + instance.realWidth);
-        int cellsInColumn = (int)(workwidth / (realCellWidth + realCellPadding));
-        float restValue = workwidth - cellsInColumn * (realCellWidth + realCellPadding) + BOTTOM_BAR_HEIGHT;
+        int cellsInColumn = (int)(workwidth / (realWidth + realPadding));
+        float restValue = workwidth - cellsInColumn * (realWidth + realPadding) + BOTTOM_BAR_HEIGHT;
         float pos = bottomBound.GetComponent<BottomBoundScript>().SetBar(restValue);
         GameObject.Find("BallGroup").transform.position = new Vector3(0, pos, 0);
         SkillsButtons.instance.PlaceTo(pos);

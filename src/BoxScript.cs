@@ -13,8 +13,7 @@ public class BoxScript : MonoBehaviour
 
     void Awake()
     {
-        Transform tr1 = transform.GetChild(0).GetChild(0);
-        healthText = tr1.gameObject.GetComponent<Text>();
+        healthText = transform.GetChild(0).GetChild(0).gameObject.GetComponent<Text>();
         sr = gameObject.GetComponent<SpriteRenderer>();
     }
 

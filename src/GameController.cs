@@ -88,8 +88,7 @@ public class GameController : MonoBehaviour {
         double thousands = Math.Floor((double)(val / 1000));
         double milliones = Math.Floor((double)(val / 1000000));
         double milliards = Math.Floor((double)(val / 1000000000));
-        String res = milliards >= 1 ? milliards + "B" : milliones >= 1 ? milliones + "M" : thousands >= 1 ? thousands + "K" : val.ToString();
-        return res;
+        return milliards >= 1 ? milliards + "B" : milliones >= 1 ? milliones + "M" : thousands >= 1 ? thousands + "K" : val.ToString();
     }
 
     public static class ColorTypeConverter

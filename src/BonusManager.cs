@@ -9,7 +9,7 @@ public class BonusManager : MonoBehaviour
     public GameObject bonusMain;
     int bonusCount;
     List<GameObject> bonuses;
-    List<GameObject> tmp;
+    List<GameObject> lastRow;
     List<GameObject> catched;
     public static BonusManager instance;
     public int waitBonusCount;
@@ -36,7 +36,7 @@ public class BonusManager : MonoBehaviour
     /// </summary>
     public void AddBonuses(RoundManager.Round r, List<int> excludes)
     {
-        tmp = new List<GameObject>();
+        lastRow = new List<GameObject>();
         waitBonusCount = 0;
         Place p = getRandomPlaces(r.bonus, excludes);
         float y = BoxGroupScript.WORLD_HEIGHT + BoxGroupScript.instance.realWidth / 2 - (BoxGroupScript.instance.realWidth + BoxGroupScript.TOP_BAR_HEIGHT);
@@ -46,7 +46,7 @@ public class BonusManager : MonoBehaviour
             bonusGroup.SetActive(true);
             bonusGroup.transform.position = new Vector3(-BoxGroupScript.WORLD_WIDTH + p.places[i], y, 1);
             bonuses.Add(bonusGroup);
-            tmp.Add(bonusGroup);
+            lastRow.Add(bonusGroup);
         }
         // The slide moves every bonus still on the board, including caught ones still falling.
         StartCoroutine(SlideAll(BoxGroupScript.instance.realWidth + BoxGroupScript.instance.realPadding));
@@ -102,12 +102,12 @@ public class BonusManager : MonoBehaviour
     /// </summary>
     public void ReleaseReward()
     {
-        for (int i = 0; i < bonuses.Count - tmp.Count; i++)
+        for (int i = 0; i < bonuses.Count - lastRow.Count; i++)
         {
             Destroy(bonuses[i]);
             bonusCount--;
         }
-        bonuses = tmp;
+        bonuses = lastRow;
     }
 
     public void CollectAll(GameObject ball)
@@ -143,7 +143,7 @@ public class BonusManager : MonoBehaviour
         {
             waitBonusCount++;
             bonuses.Remove(bonus);
-            tmp.Remove(bonus);
+            lastRow.Remove(bonus);
             catched.Add(bonus);
             Debug.Log("bonuses = " + bonuses.Count);
         }
@@ -154,7 +154,7 @@ public class BonusManager : MonoBehaviour
         if (bonuses.Contains(bonus))
         {
             bonuses.Remove(bonus);
-            tmp.Remove(bonus);
+            lastRow.Remove(bonus);
             Destroy(bonus);
         }
     }

@@ -10,7 +10,7 @@ public class BoxesManager : MonoBehaviour
     public GameObject boxMain;
     int boxesCount;
     List<GameObject> boxes;
-    List<GameObject> tmp;
+    List<GameObject> lastRow;
     int totalHealth;
 
     void Awake()
@@ -33,7 +33,7 @@ public class BoxesManager : MonoBehaviour
     /// </summary>
     public List<int> AddBoxes(RoundManager.Round r)
     {
-        tmp = new List<GameObject>();
+        lastRow = new List<GameObject>();
         Place p = getRandomPlaces(r.count);
         float y = BoxGroupScript.WORLD_HEIGHT + BoxGroupScript.instance.realWidth / 2 - (BoxGroupScript.instance.realWidth + BoxGroupScript.TOP_BAR_HEIGHT);
         for (int i = 0; i < r.count; i++)
@@ -43,7 +43,7 @@ public class BoxesManager : MonoBehaviour
             boxGroup.GetComponent<BoxScript>().Health = r.health[i];
             boxGroup.transform.position = new Vector3(-BoxGroupScript.WORLD_WIDTH + p.places[i], y, 1);
             boxes.Add(boxGroup);
-            tmp.Add(boxGroup);
+            lastRow.Add(boxGroup);
         }
         StartCoroutine(SlideAll(BoxGroupScript.instance.realWidth + BoxGroupScript.instance.realPadding));
         boxesCount += r.count;
@@ -107,7 +107,7 @@ public class BoxesManager : MonoBehaviour
     {
         totalHealth += health;
         boxes.Remove(box);
-        tmp.Remove(box);
+        lastRow.Remove(box);
         Destroy(box);
         boxesCount--;
         BoxGroupScript.instance.Particles(box);
@@ -115,12 +115,12 @@ public class BoxesManager : MonoBehaviour
 
     public void ReleaseReward()
     {
-        for (int i = 0; i < boxes.Count - tmp.Count; i++)
+        for (int i = 0; i < boxes.Count - lastRow.Count; i++)
         {
             Destroy(boxes[i]);
             boxesCount--;
         }
-        boxes = tmp;
+        boxes = lastRow;
     }
 
     /// <summary>

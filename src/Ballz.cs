@@ -234,13 +234,13 @@ public class Ballz : MonoBehaviour
         SoundController.control.PlayClip(strike_sound);
         strikeText.SetActive(true);
         int counter = 1;
-        for (;counter < 150;)
+        while (counter < 150)
         {
             yield return new WaitForSeconds(0.001f);
             counter += 5;
             strikeText.GetComponent<Text>().fontSize = counter;
         }
-        for (; counter > 0;)
+        while (counter > 0)
         {
             yield return new WaitForSeconds(0.001f);
             counter -= 5;
